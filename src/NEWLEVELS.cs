@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+/// <summary>
+/// This level has no ally: it does not override IsHaveAlliesByStart, and the loss check looks only
+/// at the player.
+/// </summary>
+public class Level3: LevelComponent
+{
+	protected override void Start()
+	{
+        base.Start();
+    }
+	
+	void Update()
+	{
+    }
+
+    public override bool IsGameOver()
+    {
+        // The player loses on reaching zero planets, and ally planets are not counted here.
+        return GetAllPlanets().Count(x => x.GetComponent<MyGameObject>().Player == Globals.Player.User) < 1;
+    }
+    public override void DoOnRunPreparationActoin(int countRuns)
+    {
+        var userName = PlayerPrefs.GetString(Globals.USER_NAME, "Имя игрока");
+        // The dialogue is built only when countRuns is 0; later passes do nothing.
+        if (countRuns == 0)
+        {
+            // Start is re-run first, then the canvas opens 0.1 s later through an Invoke that
+            // finds ShowTextCanvas by name.
+            Start();
+          
+
+
+            Invoke("ShowTextCanvas", 0.1f);
+
+
+            var messages = new List<TextCanvasController.Message>();
+
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.RedEnemySprite,
+                NameLeft = TextCanvasController.Message.IconNames.Кракас,
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"У-у-у еще одна планетка" : $"Wohoo, another planet!"
+            });
+
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.HeroSprite,
+                NameLeft = TextCanvasController.Message.IconNames.Яровит,
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"У захватчиков преимущество в размере планеты. \nЧем больше планета - тем больше на ней может разместиться войск." : $"Invaders are privileged in terms of planet size. \nThe bigger the planet - the more troops can be allocated on it.\u00A0"
+            });
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.HeroSprite,
+                NameLeft = TextCanvasController.Message.IconNames.Яровит,
+
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Воспользуйся тактической хитростью: сперва установи защиту для планеты, а потом атакуй" : $"Use a tactical trick: first set a protection for the planet, and then attack"
+            });
+            // IconRight shows the protection icon beside the text, which the message points the
+            // player to as the icon on the right.
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.GirlSprite,
+                NameLeft = TextCanvasController.Message.IconNames.Леля,
+                IconRight = LevelImages.ProtectionSprite,
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Напоминаю, что команда защиты имеет такой же вид, как иконка справа" : $"Reminder, the protecting team has the same look as the icon on right"
+            });
+            // The four messages are assigned before ShowNextMessage so they play in the order they
+            // were added.
+            textCanvasController.TextAndIcons = messages;
+            textCanvasController.ShowNextMessage(false);
+       }
+    }
+}
+/// <summary>
+/// This level does not override IsGameOver or IsHaveAlliesByStart, so both come from
+/// LevelComponent.
+/// </summary>
+public class Level4 : LevelComponent
+{
+    protected override void Start()
+    {
+        base.Start();
+    }
+
+    void Update()
+    {
+    }
+
+    public override void DoOnRunPreparationActoin(int countRuns)
+    {
+        var userName = PlayerPrefs.GetString(Globals.USER_NAME, "Имя игрока");
+        // The dialogue is shown only on the first preparation pass, when countRuns is 0.
+        if (countRuns == 0)
+        {
+            // Start is re-run, then the canvas opens after a 0.1 s delay through Invoke.
+            Start();
+            Invoke("ShowTextCanvas", 0.1f);
+
+
+            var messages = new List<TextCanvasController.Message>();
+
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.OrangeEnemySprite,
+                NameLeft = TextCanvasController.Message.IconNames.Ючильчи,
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Мы захватить эта планета давно! Она наша!" : $"We invade this planet a while ago! Planet ours!"
+            });
+
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.HeroSprite,
+                NameLeft = TextCanvasController.Message.IconNames.Яровит,
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Ты забываешь, что эта планета была исконно планетой содружества!" : $"You forget that the planet was a part of commonwealth from the beginning!"
+            });
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.HeroSprite,
+                NameLeft = TextCanvasController.Message.IconNames.Яровит,
+
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{userName}, у планеты 4 защитных дрона, просто так нам ее не захватить" : $"{userName}, the planet has 4 protecting drones, it is not that easy to invade it"
+            });
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.HeroSprite,
+                NameLeft = TextCanvasController.Message.IconNames.Яровит,
+
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Нам нужно создать как можно больше войск для массированной атаки" : $"We need to create as many troops as possible for a massive attack"
+            });
+            // IconRight shows the production icon beside the hint to use the Production command.
+            messages.Add(new TextCanvasController.Message
+            {
+                IconLeft = LevelImages.GirlSprite,
+                IconRight = LevelImages.ProductionSprite,
+                NameLeft = TextCanvasController.Message.IconNames.Леля,
+                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Давай нашим планетам команду \"Производство\" до тех пор, пока количество войск у каждой не привысит 40 \n и тогда атакуй" : $"Assign our teams \u00A0\"Production\" command until the amount of troops for each will not exceed 40 \n and then attack" 
+            });
+            // The five messages are assigned before ShowNextMessage, which starts showing them
+            // from the first.
+            textCanvasController.TextAndIcons = messages;
+            textCanvasController.ShowNextMessage(false);
+        }
+    }
+}

@@ -64,19 +64,19 @@ public class Level13 : LevelComponent
 			{
 				IconLeft = this.LevelImages.FriendSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гор,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Эта гиганская планета - ресурсный центр противников \nзахватим ее и ослабим их армию" : $"It is a giant planet - the center of reources of invaders \nlet's attack it and weaken their army"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Эта гиганская планета - ресурсный центр противников \nзахватим ее и ослабим их армию" : $"It is a giant planet - the center of reources of invaders \nlet's attack it and weaken their army"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{heroName}, наши войска в отличном расположении духа, они предвкушают переломный момент в этой войне" : $"{heroName}, our troops are in good shape, they are awaiting for the win of the war"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{heroName}, наши войска в отличном расположении духа, они предвкушают переломный момент в этой войне" : $"{heroName}, our troops are in good shape, they are awaiting for the win of the war"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Ты получаешь 3 бонусных уровня, распредели очки умений с умом" : $"You get 3 bonus levels, ensure to divide socres wisely"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Ты получаешь 3 бонусных уровня, распредели очки умений с умом" : $"You get 3 bonus levels, ensure to divide socres wisely"
 			});
 			// The list order is the order the messages are shown in.
 			textCanvasController.TextAndIcons = msgs;

@@ -64,19 +64,19 @@ public class Level14 : LevelComponent
 			{
 				IconLeft = this.LevelImages.OrangeEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Ючильчи,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Снова вы? Оставьте моя планеты в покое! Они моя!" : $"Again you? Leave my planet alone! They mine!"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Снова вы? Оставьте моя планеты в покое! Они моя!" : $"Again you? Leave my planet alone! They mine!"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{heroName}, а ты задумывался, почему у адикальцев такой глупый военочальник?" : $"{heroName}, did you think why adilkalets have such a silly captain?"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{heroName}, а ты задумывался, почему у адикальцев такой глупый военочальник?" : $"{heroName}, did you think why adilkalets have such a silly captain?"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Ходят слухи, что он получил возможность командовать наступлением только благодаря его жене" : $"There are rumors that he got a chance to lead incursion owing to his wife"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Ходят слухи, что он получил возможность командовать наступлением только благодаря его жене" : $"There are rumors that he got a chance to lead incursion owing to his wife"
 			});
 			// This line continues the sentence of the previous message, so these two must stay in
 			// this order.
@@ -84,7 +84,7 @@ public class Level14 : LevelComponent
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Её связям с первым руководителем" : $"Her relationship with first captain"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Её связям с первым руководителем" : $"Her relationship with first captain"
 			});
 			// Assigning the list and then calling ShowNextMessage starts the dialogue at the first
 			// entry.

@@ -43,19 +43,19 @@ public class Level15 : LevelComponent
 			{
 				IconLeft = this.LevelImages.RedEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Кракас,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)}, когда будем править этой галактикой, обещаю, твои воины получат по заслугам" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)}, when we will rule this galaxy, I promise, your warriors will get their just deserts"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)}, когда будем править этой галактикой, обещаю, твои воины получат по заслугам" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)}, when we will rule this galaxy, I promise, your warriors will get their just deserts"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.OrangeEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Ючильчи,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Моя только нужны планеты..." : $"My only need planets"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Моя только нужны планеты..." : $"My only need planets"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Эй вы! Мы изгоним вас с наших земель и уничтожим ваши войска!" : $"Hey, you! We will expel you from our land and destroy your troops!"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Эй вы! Мы изгоним вас с наших земель и уничтожим ваши войска!" : $"Hey, you! We will expel you from our land and destroy your troops!"
 			});
 			// Messages are shown in the order they were added.
 			textCanvasController.TextAndIcons = msgs;

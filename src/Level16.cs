@@ -66,44 +66,44 @@ public class Level16 : LevelComponent
 			{
 				IconLeft = this.LevelImages.VioletEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гыргыр,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Гр-гр р-р-р-р гыр" : $"Gyr-gyr r-rr-r ror"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Гр-гр р-р-р-р гыр" : $"Gyr-gyr r-rr-r ror"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.RedEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Кракас,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Что ты сказал? Нет более верного пути управления армией чем тщательно проработанный план с 10 подписями!" : $"What did you say? There is no better way to lead troops other than developing a detailed plan, which would be appoved by 10 signatures"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Что ты сказал? Нет более верного пути управления армией чем тщательно проработанный план с 10 подписями!" : $"What did you say? There is no better way to lead troops other than developing a detailed plan, which would be appoved by 10 signatures"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.VioletEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гыргыр,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Р-р-р-р-р гыр-гыр" : $"R-r-r-r-r ror gr"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Р-р-р-р-р гыр-гыр" : $"R-r-r-r-r ror gr"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.RedEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Кракас,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Да, это бюрократия, но нет другого верного пути, путь моих предков это показывает" : $"Yes, it is a bureaucracy, but there is no other better way, my ancestors experience approves that"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Да, это бюрократия, но нет другого верного пути, путь моих предков это показывает" : $"Yes, it is a bureaucracy, but there is no other better way, my ancestors experience approves that"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.VioletEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гыргыр,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Гыр-гыр гр-гр-гр р-р-р" : $"Ror-ror r-r-r-r gyr-gyr-gyr"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Гыр-гыр гр-гр-гр р-р-р" : $"Ror-ror r-r-r-r gyr-gyr-gyr"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.RedEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Кракас,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Наблюдай как я буду уничтожать людишек и не вмешивайся!" : $"Watch how I will be killing people, and don't disturb me!"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Наблюдай как я буду уничтожать людишек и не вмешивайся!" : $"Watch how I will be killing people, and don't disturb me!"
 			});
 			// The speaker name inside the text comes from Lang so it follows the current language.
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.GirlSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Леля,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{heroName}, {Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гыргыр)} - молодой для своей расы, но очень хитрый полководец. \nБудь с ним поосторожней" : $"{heroName}, {Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гыргыр)} - among his race a young, but tricky leader. \nBe careful with him"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{heroName}, {Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гыргыр)} - молодой для своей расы, но очень хитрый полководец. \nБудь с ним поосторожней" : $"{heroName}, {Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гыргыр)} - among his race a young, but tricky leader. \nBe careful with him"
 			});
 			// The list is handed over whole; ShowNextMessage shows its first entry.
 			textCanvasController.TextAndIcons = msgs;

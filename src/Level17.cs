@@ -63,25 +63,25 @@ public class Level17 : LevelComponent
 			{
 				IconLeft = this.LevelImages.FriendSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гор,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, у тебя очень красивые глаза..." : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, your eyes are beautiful..."
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, у тебя очень красивые глаза..." : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, your eyes are beautiful..."
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.GirlSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Леля,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"(краснея) \nСпасибо, а где ты научился так хорошо командовать?" : $"(blushing) \nThank you, so how did you become such a great leader?"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"(краснея) \nСпасибо, а где ты научился так хорошо командовать?" : $"(blushing) \nThank you, so how did you become such a great leader?"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.FriendSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гор,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Да это не так важно, давай слетаем сегодня куда-нибудь?" : $"It is not that important, let's fly somewhere today?"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Да это не так важно, давай слетаем сегодня куда-нибудь?" : $"It is not that important, let's fly somewhere today?"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Эй, голубки, радио отключите!" : $"Hey, lovers, turn off the radio!\u00A0"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Эй, голубки, радио отключите!" : $"Hey, lovers, turn off the radio!\u00A0"
 			});
 			// Setting both the left and right icon and name shows two speakers in one message.
 			msgs.Add(new TextCanvasController.Message()
@@ -90,7 +90,7 @@ public class Level17 : LevelComponent
 				NameLeft = TextCanvasController.Message.IconNames.Гор,
 				IconRight = this.LevelImages.GirlSprite,
 				NameRight = TextCanvasController.Message.IconNames.Леля,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"..." : $"..."
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"..." : $"..."
 			});
 			// Messages are shown in the order they were added.
 			textCanvasController.TextAndIcons = msgs;

@@ -64,25 +64,25 @@ public class Level18 : LevelComponent
 			{
 				IconLeft = this.LevelImages.GirlSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Леля,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Планетная система \"Бабочка\". До вторжения тут был культурный центр галактики..." : $"\"Butterfly\" planet system. Before invasion this was a sultural center of galaxy..."
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Планетная система \"Бабочка\". До вторжения тут был культурный центр галактики..." : $"\"Butterfly\" planet system. Before invasion this was a sultural center of galaxy..."
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{heroName}, наши разведчики обнаружили что враги приходят через космический тунель, образовавшийся на окраине галактики" : $"{heroName}, our spies found that enemies are travelling through tunnel, which appeared at the edge of galaxy"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{heroName}, наши разведчики обнаружили что враги приходят через космический тунель, образовавшийся на окраине галактики" : $"{heroName}, our spies found that enemies are travelling through tunnel, which appeared at the edge of galaxy"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Сейчас ученые ищут способ, как его можно закрыть" : $"Now scientists are looking for a way to close the tunnel"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Сейчас ученые ищут способ, как его можно закрыть" : $"Now scientists are looking for a way to close the tunnel"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.FriendSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гор,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Есть теория, что тунели как сами появляются, так сами и закрываются, надо только подождать..." : $"There is a theory that tunnels open by themselves, and then close by themselves"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Есть теория, что тунели как сами появляются, так сами и закрываются, надо только подождать..." : $"There is a theory that tunnels open by themselves, and then close by themselves"
 			});
 			// Assigning the list and calling ShowNextMessage starts the dialogue at the first
 			// entry.

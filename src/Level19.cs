@@ -62,19 +62,19 @@ public class Level19 : LevelComponent
 			{
 				IconLeft = this.LevelImages.FriendSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гор,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, будешь моей женой?" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, will you marry me?"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, будешь моей женой?" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, will you marry me?"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.GirlSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Леля,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, это так неожиданно... \n да! я согласна!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, it is so surprising…\n, yes, I do!"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, это так неожиданно... \n да! я согласна!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, it is so surprising…\n, yes, I do!"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.HeroSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Яровит,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Молодцы, поздравляю! Как командир - даю возможность уйти в отставку после того как очистим скопление планет \"Сердце\"" : $"Awesome, congratulations! As you captain, I am allowing to resign after we solve the issue with \"Heart\" planets congestion"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Молодцы, поздравляю! Как командир - даю возможность уйти в отставку после того как очистим скопление планет \"Сердце\"" : $"Awesome, congratulations! As you captain, I am allowing to resign after we solve the issue with \"Heart\" planets congestion"
 			});
 			// Messages are shown in the order they were added.
 			textCanvasController.TextAndIcons = msgs;

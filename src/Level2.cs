@@ -65,19 +65,19 @@ public class Level2 : LevelComponent
 			{
 				IconLeft = this.LevelImages.FriendSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Гор,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{heroName}, помоги нам! Захватчики готовы уничтожить нашу планету!" : $"{heroName}, help us! Invaders are ready to destroy our planet!"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{heroName}, помоги нам! Захватчики готовы уничтожить нашу планету!" : $"{heroName}, help us! Invaders are ready to destroy our planet!"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.RedEnemySprite,
 				NameLeft = TextCanvasController.Message.IconNames.Кракас,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Слишком поздно, ваша планета - наша" : $"Too late, your planet is ours!"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Слишком поздно, ваша планета - наша" : $"Too late, your planet is ours!"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.GirlSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Леля,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"{heroName}, защити планету союзников. \nДля этого дай команду своим войскам полететь к голубой планете" : $"{heroName}, Protect the planet of allies. \nTo do that give command to troops to fly to blue planet"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{heroName}, защити планету союзников. \nДля этого дай команду своим войскам полететь к голубой планете" : $"{heroName}, Protect the planet of allies. \nTo do that give command to troops to fly to blue planet"
 			});
 			// IconRight shows the attack command's picture next to the speaker while this step is
 			// explained.
@@ -86,13 +86,13 @@ public class Level2 : LevelComponent
 				IconLeft = this.LevelImages.GirlSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Леля,
 				IconRight = this.LevelImages.AttackSprite,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Выбери команду \"Атака\" и целью выбери планету союзников" : $"Select command \"Attack\" and as a target select the planet of alias\u00A0"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Выбери команду \"Атака\" и целью выбери планету союзников" : $"Select command \"Attack\" and as a target select the planet of alias\u00A0"
 			});
 			msgs.Add(new TextCanvasController.Message()
 			{
 				IconLeft = this.LevelImages.GirlSprite,
 				NameLeft = TextCanvasController.Message.IconNames.Леля,
-				Text = Lang.CurrentLanguage == Lang.Language.Russian ? $"Уровень будет проигран, если союзники будут уничтожены" : $"Mission will not be completed if alias will be destroyed"
+				Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Уровень будет проигран, если союзники будут уничтожены" : $"Mission will not be completed if alias will be destroyed"
 			});
 			// The order of the list is the order of the tutorial steps.
 			textCanvasController.TextAndIcons = msgs;

@@ -55,19 +55,19 @@ public class Level20: LevelComponent
             {
                 IconLeft = LevelImages.FriendSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Гор,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, враги захватили соседнюю планету, тебе нужно срочно покинуть эту землю!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, enemies invaded the neighbor planet, you need tp leave the planet!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, враги захватили соседнюю планету, тебе нужно срочно покинуть эту землю!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, enemies invaded the neighbor planet, you need tp leave the planet!"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.GirlSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Леля,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Нет, я останусь тут и дождусь подкрепления" : $"No, I stay here and wait for help"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Нет, я останусь тут и дождусь подкрепления" : $"No, I stay here and wait for help"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.FriendSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Гор,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{userName}, нам не успеть, помоги же!" : $"{userName}, we are not making this on time, help me!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{userName}, нам не успеть, помоги же!" : $"{userName}, we are not making this on time, help me!"
             });
 
             textCanvasController.TextAndIcons = messages;
@@ -106,25 +106,25 @@ public class Level20: LevelComponent
                 {
                     IconLeft = LevelImages.FriendSprite,
                     NameLeft = TextCanvasController.Message.IconNames.Гор,
-                    Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{TextCanvasController.Message.IconNames.Леля}, нееееет!!!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, noooo!!!"
+                    Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{TextCanvasController.Message.IconNames.Леля}, нееееет!!!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Леля)}, noooo!!!"
                 });
                 messages.Add(new TextCanvasController.Message
                 {
                     IconLeft = LevelImages.FriendSprite,
                     NameLeft = TextCanvasController.Message.IconNames.Гор,
-                    Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{TextCanvasController.Message.IconNames.Кракас}, я уничтожу тебя и всех твои подданых!!!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Кракас)}, I will kill you and all your mates!!!"
+                    Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{TextCanvasController.Message.IconNames.Кракас}, я уничтожу тебя и всех твои подданых!!!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Кракас)}, I will kill you and all your mates!!!"
                 });
                 messages.Add(new TextCanvasController.Message
                 {
                     IconLeft = LevelImages.RedEnemySprite,
                     NameLeft = TextCanvasController.Message.IconNames.Кракас,
-                    Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Что-то такое я уже слышал, хе-хе-хе" : $"I already heard something like that, ha-ha-ha"
+                    Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Что-то такое я уже слышал, хе-хе-хе" : $"I already heard something like that, ha-ha-ha"
                 });
                 messages.Add(new TextCanvasController.Message
                 {
                     IconLeft = LevelImages.VioletEnemySprite,
                     NameLeft = TextCanvasController.Message.IconNames.Гыргыр,
-                    Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Гыр-гр р-р-р-гыр" : $"Ror r-r-r-r gyr"
+                    Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Гыр-гр р-р-р-гыр" : $"Ror r-r-r-r gyr"
                 });
                 textCanvasController.TextAndIcons = messages;
                 textCanvasController.ShowNextMessage(false);

@@ -49,14 +49,14 @@ public class Level21 : LevelComponent
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{userName}, я начинаю сомниваться в нашем союзнике" : $"{userName}, I starting to doubt about our ally"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{userName}, я начинаю сомниваться в нашем союзнике" : $"{userName}, I starting to doubt about our ally"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)} хороший полководец, но в последнее время им овладела жажда мести" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)} is a great captain, but lately he is seeking for revenge"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)} хороший полководец, но в последнее время им овладела жажда мести" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)} is a great captain, but lately he is seeking for revenge"
             });
             // Setting the message list and then calling ShowNextMessage starts the dialogue from
             // its first entry.

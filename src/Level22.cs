@@ -47,14 +47,14 @@ public class Level22: LevelComponent
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
                
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{userName}, мы уже близки к победе над захватчиками" : $"{userName}, we are about to win the invaders"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{userName}, мы уже близки к победе над захватчиками" : $"{userName}, we are about to win the invaders"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"В центре карты распологаетя пространственный тунель. Через него поступают вражеские юниты" : $"In the middle of map there is a space tunnel. Enemy troops are entering through it" 
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"В центре карты распологаетя пространственный тунель. Через него поступают вражеские юниты" : $"In the middle of map there is a space tunnel. Enemy troops are entering through it" 
             });
             messages.Add(new TextCanvasController.Message
             {
@@ -62,7 +62,7 @@ public class Level22: LevelComponent
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Нам необходимо освободить все планеты и построить на них защиту, чтобы не дать врагам снова захватить их" : $"We need to free all planets and build protection on them, in order to prevent the second invasion of them" 
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Нам необходимо освободить все планеты и построить на них защиту, чтобы не дать врагам снова захватить их" : $"We need to free all planets and build protection on them, in order to prevent the second invasion of them" 
             });
             // The list is assigned before ShowNextMessage so that showing begins with the first of
             // the three messages.

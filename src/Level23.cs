@@ -49,26 +49,26 @@ public class Level23: LevelComponent
             {
                 IconLeft = LevelImages.VioletEnemySprite,
                 NameLeft = TextCanvasController.Message.IconNames.Гыргыр,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{userName}, гыр гргргр р-р-р гр гыр-гры-гры" : $"{userName}, gyr r-r-r-r ror r-r-r-r gyr gyr"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{userName}, гыр гргргр р-р-р гр гыр-гры-гры" : $"{userName}, gyr r-r-r-r ror r-r-r-r gyr gyr"
             });
 
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.FriendSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Гор,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Война близится к концу... Скоро настанет время мести" : $"The war is about to end… The time for revenge is close"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Война близится к концу... Скоро настанет время мести" : $"The war is about to end… The time for revenge is close"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{userName}, Именно из этого тунеля идет основная масса вражеских юнитов." : $"{userName}, the main part of enemy units are entering through this tunnel."
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{userName}, Именно из этого тунеля идет основная масса вражеских юнитов." : $"{userName}, the main part of enemy units are entering through this tunnel."
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Освободим планеты, окружим тунель защитными дронами и победа наша!" : $"Let's release the planets, troop round tunnel with drones and we will win!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Освободим планеты, окружим тунель защитными дронами и победа наша!" : $"Let's release the planets, troop round tunnel with drones and we will win!"
             });
             // The four messages are assigned before ShowNextMessage so they play in the order they
             // were added.

@@ -44,7 +44,7 @@ public class Level24: LevelComponent
             {
                 IconLeft = LevelImages.FriendSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Гор,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Их галактика очень похожа на нашу... в бой!" : $"Their galaxy very similar to our ... fight!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Их галактика очень похожа на нашу... в бой!" : $"Their galaxy very similar to our ... fight!"
             });
    
             textCanvasController.TextAndIcons = messages;

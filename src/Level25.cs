@@ -46,14 +46,14 @@ public class Level25: LevelComponent
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, Месть не вернет наших родных и близких, пойми это!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, Revenge will not return our loved ones, understand it!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, Месть не вернет наших родных и близких, пойми это!" : $"{Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Гор)}, Revenge will not return our loved ones, understand it!"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.FriendSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Гор,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Отойди и не мешай мне творить справедливость!" : $"Get away and do not bother me justice!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Отойди и не мешай мне творить справедливость!" : $"Get away and do not bother me justice!"
             });
             // Both messages are assigned before ShowNextMessage, which starts the exchange.
             textCanvasController.TextAndIcons = messages;

@@ -45,7 +45,7 @@ public class Level26: LevelComponent
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Добьем остатки вражеской армии и отправляемся домой" : $"We will finish the remnants of the enemy army and go home"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Добьем остатки вражеской армии и отправляемся домой" : $"We will finish the remnants of the enemy army and go home"
             });
    
             textCanvasController.TextAndIcons = messages;

@@ -46,7 +46,7 @@ public class Level5 : LevelComponent
         {
           IconLeft = LevelImages.OrangeEnemySprite,
           NameLeft = TextCanvasController.Message.IconNames.Ючильчи,
-          Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Моя защитить моя новая планета") : "Me protect my new planet"
+          Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Моя защитить моя новая планета") : "Me protect my new planet"
         }
         );
       messa.Add(
@@ -54,7 +54,7 @@ public class Level5 : LevelComponent
        {
          IconLeft = LevelImages.HeroSprite,
          NameLeft = TextCanvasController.Message.IconNames.Яровит,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("{0} довольно глупый полководец, как правило, действует необдумано и случайно выбирая решения", Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)) : (string.Format("{0} pretty much is a silly captain, usually operates without too much thinking, making decisions randomly", Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)))
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("{0} довольно глупый полководец, как правило, действует необдумано и случайно выбирая решения", Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)) : (string.Format("{0} pretty much is a silly captain, usually operates without too much thinking, making decisions randomly", Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Ючильчи)))
        }
        );
       // The list has to be assigned before ShowNextMessage, which presumably reads from it.
@@ -74,7 +74,7 @@ public class Level5 : LevelComponent
          IconLeft = LevelImages.GirlSprite,
          IconRight = LevelImages.ExperiencePlusSprite,
          NameLeft = TextCanvasController.Message.IconNames.Леля,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("{0}, обрати внимание на подвижные плюсы в верху экрана \n это кнопки увеличения навыков", userName) : string.Format("{0} pay attention to moving the pros at the top of the screen \nThis button is to increase skills", userName)
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("{0}, обрати внимание на подвижные плюсы в верху экрана \n это кнопки увеличения навыков", userName) : string.Format("{0} pay attention to moving the pros at the top of the screen \nThis button is to increase skills", userName)
        }
        );
       messa.Add(
@@ -82,7 +82,7 @@ public class Level5 : LevelComponent
     {
       IconLeft = LevelImages.GirlSprite,
       NameLeft = TextCanvasController.Message.IconNames.Леля,
-      Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Увеличивая Атаку, ты увеличиваешь скорость передвижения войск \nчто позволяет обойтись меньшими потерями при захвате планеты с защитными дронами") : string.Format("Increasing Attack, you increase the speed of movement of troops \nthat allows you to manage smaller losses in the capture of the planet with a protective drones")
+      Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Увеличивая Атаку, ты увеличиваешь скорость передвижения войск \nчто позволяет обойтись меньшими потерями при захвате планеты с защитными дронами") : string.Format("Increasing Attack, you increase the speed of movement of troops \nthat allows you to manage smaller losses in the capture of the planet with a protective drones")
     }
     );
       messa.Add(
@@ -90,7 +90,7 @@ public class Level5 : LevelComponent
     {
       IconLeft = LevelImages.GirlSprite,
       NameLeft = TextCanvasController.Message.IconNames.Леля,
-      Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Увеличивая Защиту, ты увеличиваешь скорость вращения и скорость атаки защитных дронов") : "Increasing Protection, you increase the speed of rotation and the speed of the attack defense drones"
+      Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Увеличивая Защиту, ты увеличиваешь скорость вращения и скорость атаки защитных дронов") : "Increasing Protection, you increase the speed of rotation and the speed of the attack defense drones"
     }
     );
       messa.Add(
@@ -98,7 +98,7 @@ public class Level5 : LevelComponent
       {
         IconLeft = LevelImages.GirlSprite,
         NameLeft = TextCanvasController.Message.IconNames.Леля,
-        Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Увеличивая Производство, ты увеличиваешь максимальную вместительность планет и скорость обучения новых воинов") : "Increasing Production, you increase the maximum capacity of the planets and speed training of new soldiers"
+        Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Увеличивая Производство, ты увеличиваешь максимальную вместительность планет и скорость обучения новых воинов") : "Increasing Production, you increase the maximum capacity of the planets and speed training of new soldiers"
       }
       );
 

@@ -41,7 +41,7 @@ public class Level6 : LevelComponent
        {
          IconLeft = LevelImages.HeroSprite,
          NameLeft = TextCanvasController.Message.IconNames.Яровит,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("{0} считает себя дальновидным полководцем, но таковым не является. Он имеет привычку придерживаться одной стратегии во время всего боя \nнаблюдай за его поведением и ты сможешь найти закономерности", Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Кракас)) :
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("{0} считает себя дальновидным полководцем, но таковым не является. Он имеет привычку придерживаться одной стратегии во время всего боя \nнаблюдай за его поведением и ты сможешь найти закономерности", Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Кракас)) :
          (string.Format("{0} considers himself as a captain with great vision, though he is not. He has a habit to use the same strategy during the whole battle \nobserve his behavior and you will notice similar patterns", Lang.GetNameFromIconNames(TextCanvasController.Message.IconNames.Кракас)))
        }
        );
@@ -50,7 +50,7 @@ public class Level6 : LevelComponent
      {
        IconLeft = LevelImages.RedEnemySprite,
        NameLeft = TextCanvasController.Message.IconNames.Кракас,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Сейчас увидишь на что способна армия под моим командованием!") : "Now you will see what troops under my command are capable of!"
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Сейчас увидишь на что способна армия под моим командованием!") : "Now you will see what troops under my command are capable of!"
      }
      );
       textCanvasController.TextAndIcons = messa;
@@ -70,7 +70,7 @@ public class Level6 : LevelComponent
        {
          IconLeft = LevelImages.HeroSprite,
          NameLeft = TextCanvasController.Message.IconNames.Яровит,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("{0}, обрати внимание на дроиды в центре карты. Иногда случается так, что дроид отделяется от планеты и сам летает в космосе. \nЕго программа сбивается и он стреляет во все движущиеся объекты.", userName) :
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("{0}, обрати внимание на дроиды в центре карты. Иногда случается так, что дроид отделяется от планеты и сам летает в космосе. \nЕго программа сбивается и он стреляет во все движущиеся объекты.", userName) :
          (string.Format("{0}, pay attention on droids located in the middle of map. Sometimes, droids might separate from planet and fly in space by itself. \nIts operating systems might have glitches and it starts shooting on all moving objects.", userName))
        }
        );
@@ -79,7 +79,7 @@ public class Level6 : LevelComponent
      {
        IconLeft = LevelImages.HeroSprite,
        NameLeft = TextCanvasController.Message.IconNames.Яровит,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Будь осторожнее") : "Be careful"
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Будь осторожнее") : "Be careful"
      }
      );
       textCanvasController.TextAndIcons = messa;

@@ -37,7 +37,7 @@ public class Level7 : LevelComponent
        {
          IconLeft = LevelImages.HeroSprite,
          NameLeft = TextCanvasController.Message.IconNames.Яровит,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Обрати внимание на сине-зеленые туманности на карте. \nЭто особые зоны космоса, пролетая через которые, корабли теряют энергию и скорость") : "Pay attention to the blue-green foggy areas on map. \nThese are special zones, where space shuttles lose energies and speed while flying through them"
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Обрати внимание на сине-зеленые туманности на карте. \nЭто особые зоны космоса, пролетая через которые, корабли теряют энергию и скорость") : "Pay attention to the blue-green foggy areas on map. \nThese are special zones, where space shuttles lose energies and speed while flying through them"
        }
        );
       textCanvasController.TextAndIcons = messa;

@@ -59,7 +59,7 @@ public class Level8 : LevelComponent
        {
          IconLeft = LevelImages.FriendSprite,
          NameLeft = TextCanvasController.Message.IconNames.Гор,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Наши войска терпят поражение в другой части галактики, если не укрепимся тут, наша раса обречена") : 
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Наши войска терпят поражение в другой части галактики, если не укрепимся тут, наша раса обречена") : 
          (string.Format("Our troops are suffering defeat on the other side of galaxy, if we will not fortify our position here, we will face the downfall of our race"))
        }
        );
@@ -68,7 +68,7 @@ public class Level8 : LevelComponent
      {
        IconLeft = LevelImages.GirlSprite,
        NameLeft = TextCanvasController.Message.IconNames.Леля,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("У союзников должна остаться как минимум одна планета") : "Our alias must have at least one planet"
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("У союзников должна остаться как минимум одна планета") : "Our alias must have at least one planet"
      }
      );
       textCanvasController.TextAndIcons = messa;
@@ -88,7 +88,7 @@ public class Level8 : LevelComponent
          IconLeft = LevelImages.GirlSprite,
          IconRight = PlanetWithRow,
          NameLeft = TextCanvasController.Message.IconNames.Леля,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("{0}, а ты заметил в левом углу над красной кнопкой иконку планеты со стрелкой?", userName) :
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("{0}, а ты заметил в левом углу над красной кнопкой иконку планеты со стрелкой?", userName) :
          (string.Format("{0}, did you notice above the red button on a left-side corner, there is an icon of planet with arrow?", userName))
        }
        );
@@ -98,7 +98,7 @@ public class Level8 : LevelComponent
        IconLeft = LevelImages.GirlSprite,
        IconRight = PlanetWithRow,
        NameLeft = TextCanvasController.Message.IconNames.Леля,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("В центре планеты отображается число планет, которым ты еще не дал указания") : "In the middle of planet you should see the number of planets which were not assigned tasks"
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("В центре планеты отображается число планет, которым ты еще не дал указания") : "In the middle of planet you should see the number of planets which were not assigned tasks"
      }
      );
       messa.Add(
@@ -107,7 +107,7 @@ public class Level8 : LevelComponent
        IconRight = PlanetWithRow,
        IconLeft = LevelImages.GirlSprite,
        NameLeft = TextCanvasController.Message.IconNames.Леля,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("При нажатии на эту кнопку, одна из тех самых планет, что ожидает приказа, перенесется в центр экрана, чтобы тебе было проще ее найти") : "When pressing on this button, one of the planets with no assigned tasks will move in middle of screen, so that you can easily find it"
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("При нажатии на эту кнопку, одна из тех самых планет, что ожидает приказа, перенесется в центр экрана, чтобы тебе было проще ее найти") : "When pressing on this button, one of the planets with no assigned tasks will move in middle of screen, so that you can easily find it"
      }
      );
       textCanvasController.TextAndIcons = messa;

@@ -56,7 +56,7 @@ public class Level9 : LevelComponent
        {
          IconLeft = LevelImages.HeroSprite,
          NameLeft = TextCanvasController.Message.IconNames.Яровит,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("Для преодоления защиты противника тебе нужен высокий уровень навыка \"Атака\"") :
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("Для преодоления защиты противника тебе нужен высокий уровень навыка \"Атака\"") :
          (string.Format("In order to defeat the defense of enemy, you need to have a high level of skill  \"Attack\""))
        }
        );
@@ -76,7 +76,7 @@ public class Level9 : LevelComponent
        {
          IconLeft = LevelImages.GirlSprite,
          NameLeft = TextCanvasController.Message.IconNames.Леля,
-         Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("{0}, тебе интересно, за что войска получают опыт, за который ты увеличиваешь навыки?", userName) :
+         Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("{0}, тебе интересно, за что войска получают опыт, за который ты увеличиваешь навыки?", userName) :
          (string.Format("{0}, do you want to know why troops are getting the experience", userName))
        }
        );
@@ -85,7 +85,7 @@ public class Level9 : LevelComponent
      {
        IconLeft = LevelImages.GirlSprite,
        NameLeft = TextCanvasController.Message.IconNames.Леля,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("1. За нанесение урона по вражеской планете или же за помощь союзной планете - 1 единица опыта за каждого воина") : "1. For defeating enemies planet or for helping allied planet - 1 unit of experience for each warrior"
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("1. За нанесение урона по вражеской планете или же за помощь союзной планете - 1 единица опыта за каждого воина") : "1. For defeating enemies planet or for helping allied planet - 1 unit of experience for each warrior"
      }
      );
       messa.Add(
@@ -93,7 +93,7 @@ public class Level9 : LevelComponent
      {
        IconLeft = LevelImages.GirlSprite,
        NameLeft = TextCanvasController.Message.IconNames.Леля,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("2. За уничтожение вражеских юнитов защитными дронами - 10 единиц опыта за каждого воина") : "2. For defeating enemy units using protection drones - 10 units of experience for each warrior"
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("2. За уничтожение вражеских юнитов защитными дронами - 10 единиц опыта за каждого воина") : "2. For defeating enemy units using protection drones - 10 units of experience for each warrior"
      }
      );
       messa.Add(
@@ -101,7 +101,7 @@ public class Level9 : LevelComponent
      {
        IconLeft = LevelImages.GirlSprite,
        NameLeft = TextCanvasController.Message.IconNames.Леля,
-       Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("3. За захват планеты - 100 единиц опыта за планету") : "3. For capturing planets - 100 units of experience for one planet "
+       Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("3. За захват планеты - 100 единиц опыта за планету") : "3. For capturing planets - 100 units of experience for one planet "
      }
      );
       messa.Add(
@@ -109,7 +109,7 @@ public class Level9 : LevelComponent
       {
         IconLeft = LevelImages.GirlSprite,
         NameLeft = TextCanvasController.Message.IconNames.Леля,
-        Text = Lang.CurrentLanguage == Lang.Languages.Russian ? string.Format("4. За перепроизводство воинов. \nпри производстве, если планета не может вместить больше воинов, то остаток переходит в опыт - 1 едицина опыта за каждого воина") : "4. For reproduction of warriors. \nduring production, if planet is not capable of fitting more warriors, then the rest will be moved  to experience - 1 unit for each warrior"
+        Text = Lang.CurrentLanguage == Lang.Language.Ru ? string.Format("4. За перепроизводство воинов. \nпри производстве, если планета не может вместить больше воинов, то остаток переходит в опыт - 1 едицина опыта за каждого воина") : "4. For reproduction of warriors. \nduring production, if planet is not capable of fitting more warriors, then the rest will be moved  to experience - 1 unit for each warrior"
       }
       );
       textCanvasController.TextAndIcons = messa;

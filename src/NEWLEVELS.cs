@@ -45,21 +45,21 @@ public class Level3: LevelComponent
             {
                 IconLeft = LevelImages.RedEnemySprite,
                 NameLeft = TextCanvasController.Message.IconNames.Кракас,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"У-у-у еще одна планетка" : $"Wohoo, another planet!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"У-у-у еще одна планетка" : $"Wohoo, another planet!"
             });
 
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"У захватчиков преимущество в размере планеты. \nЧем больше планета - тем больше на ней может разместиться войск." : $"Invaders are privileged in terms of planet size. \nThe bigger the planet - the more troops can be allocated on it.\u00A0"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"У захватчиков преимущество в размере планеты. \nЧем больше планета - тем больше на ней может разместиться войск." : $"Invaders are privileged in terms of planet size. \nThe bigger the planet - the more troops can be allocated on it.\u00A0"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Воспользуйся тактической хитростью: сперва установи защиту для планеты, а потом атакуй" : $"Use a tactical trick: first set a protection for the planet, and then attack"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Воспользуйся тактической хитростью: сперва установи защиту для планеты, а потом атакуй" : $"Use a tactical trick: first set a protection for the planet, and then attack"
             });
             // IconRight shows the protection icon beside the text, which the message points the
             // player to as the icon on the right.
@@ -68,7 +68,7 @@ public class Level3: LevelComponent
                 IconLeft = LevelImages.GirlSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Леля,
                 IconRight = LevelImages.ProtectionSprite,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Напоминаю, что команда защиты имеет такой же вид, как иконка справа" : $"Reminder, the protecting team has the same look as the icon on right"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Напоминаю, что команда защиты имеет такой же вид, как иконка справа" : $"Reminder, the protecting team has the same look as the icon on right"
             });
             // The four messages are assigned before ShowNextMessage so they play in the order they
             // were added.
@@ -109,28 +109,28 @@ public class Level4 : LevelComponent
             {
                 IconLeft = LevelImages.OrangeEnemySprite,
                 NameLeft = TextCanvasController.Message.IconNames.Ючильчи,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Мы захватить эта планета давно! Она наша!" : $"We invade this planet a while ago! Planet ours!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Мы захватить эта планета давно! Она наша!" : $"We invade this planet a while ago! Planet ours!"
             });
 
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Ты забываешь, что эта планета была исконно планетой содружества!" : $"You forget that the planet was a part of commonwealth from the beginning!"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Ты забываешь, что эта планета была исконно планетой содружества!" : $"You forget that the planet was a part of commonwealth from the beginning!"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"{userName}, у планеты 4 защитных дрона, просто так нам ее не захватить" : $"{userName}, the planet has 4 protecting drones, it is not that easy to invade it"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"{userName}, у планеты 4 защитных дрона, просто так нам ее не захватить" : $"{userName}, the planet has 4 protecting drones, it is not that easy to invade it"
             });
             messages.Add(new TextCanvasController.Message
             {
                 IconLeft = LevelImages.HeroSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Яровит,
 
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Нам нужно создать как можно больше войск для массированной атаки" : $"We need to create as many troops as possible for a massive attack"
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Нам нужно создать как можно больше войск для массированной атаки" : $"We need to create as many troops as possible for a massive attack"
             });
             // IconRight shows the production icon beside the hint to use the Production command.
             messages.Add(new TextCanvasController.Message
@@ -138,7 +138,7 @@ public class Level4 : LevelComponent
                 IconLeft = LevelImages.GirlSprite,
                 IconRight = LevelImages.ProductionSprite,
                 NameLeft = TextCanvasController.Message.IconNames.Леля,
-                Text = Lang.CurrentLanguage == Lang.Type.Русский ? $"Давай нашим планетам команду \"Производство\" до тех пор, пока количество войск у каждой не привысит 40 \n и тогда атакуй" : $"Assign our teams \u00A0\"Production\" command until the amount of troops for each will not exceed 40 \n and then attack" 
+                Text = Lang.CurrentLanguage == Lang.Language.Ru ? $"Давай нашим планетам команду \"Производство\" до тех пор, пока количество войск у каждой не привысит 40 \n и тогда атакуй" : $"Assign our teams \u00A0\"Production\" command until the amount of troops for each will not exceed 40 \n and then attack" 
             });
             // The five messages are assigned before ShowNextMessage, which starts showing them
             // from the first.

@@ -68,7 +68,7 @@ public class PlayerLevel: MonoBehaviour {
 
 		// Only the local player's instance spends points through the event. Other instances ignore
 		// it.
-		if (player == Globals.Player.YOU) {
+		if (player == Globals.Player.User) {
 			AddLevelTo (levelType);
 		}
 

@@ -28,6 +28,7 @@ public class JobTests
         Assert.True(LevelOnMap("4").Selection.activeSelf);
         Assert.Equal(8f, Camera.main.transform.position.x);
         Assert.Equal(LevelOnMap("5").ColorDisabled, LevelOnMap("5").GetComponent<SpriteRenderer>().color);
+        Assert.NotEqual(0f, LevelOnMap("5").transform.rotation.z);
 
         Do("tap 5");
         Assert.Equal("StartMenu", SceneManager.GetActiveScene().name);
@@ -216,6 +217,7 @@ public class JobTests
         GameCanvasController canvas = Find<GameCanvasController>();
         Assert.Equal("1", canvas.TextCountPlanetsWithoutState.text);
         Do("click UIController.CenteringCameraToPlanetWithoutState");
+        Do("click UIController.CenteringCameraToPlanetWithoutState");
         Assert.Equal(new Vector3(-5f, 0f, -10f), Camera.main.transform.position);
         Do("pinch 2");
         Assert.Equal(4f, Camera.main.orthographicSize, 3);
@@ -243,6 +245,9 @@ public class JobTests
     {
         Load("StartMenu");
         Lang.ChangeLanguage(Lang.Language.Ru);
+        int saved = PlayerPrefs.GetInt(Globals.Language);
+        Lang.ChangeLanguage(Lang.Language.En);
+        PlayerPrefs.SetInt(Globals.Language, saved);
         Open("Level_1");
         Wait(1.2f);
         Assert.Equal("Яровит", Find<TextCanvasController>().TextLeft.text);

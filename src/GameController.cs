@@ -30,6 +30,7 @@ public class GameController : MonoBehaviour
     private float speedBeforePause;
     private List<GameObject> blokers = new List<GameObject>();      // Компьютерные игроки, которые ещё решают.
     private bool isActionWaiting;
+    private bool isActionRunning = true;                            // первая подготовка - как после хода
     private int preparationCount;
     private int actionCount;
 
@@ -53,6 +54,11 @@ public class GameController : MonoBehaviour
 
     public void SetStateAsPreparation(bool isLastWasAction = false)
     {
+        // ход заканчивается один раз, даже если юниты вернулись до первой проверки
+        if (isLastWasAction && !isActionRunning)
+            return;
+        if (isLastWasAction)
+            isActionRunning = false;
         CurrentGameState = GameState.Preparation;
         if (PreparationActionEvent != null)
             PreparationActionEvent(isLastWasAction);
@@ -99,6 +105,7 @@ public class GameController : MonoBehaviour
             return;
         }
         isActionWaiting = false;
+        isActionRunning = true;
         CurrentGameState = GameState.Action;
         if (RunActionEvent != null)
             RunActionEvent();

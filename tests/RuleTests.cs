@@ -215,6 +215,17 @@ public class RuleTests
         Assert.Equal(GameController.GameState.Action, State);
         Wait(0.2f);
         Assert.Equal(GameController.GameState.Preparation, State);
+
+        // fast units back before the first check end the turn once: one production
+        for (int i = 0; i < 5; i++)
+            Level(Globals.Player.User).AddLevelTo(PlayerLevel.LevelType.Attack);
+        Wait(1f);
+        Attack("PlanetNeutral", "PlanetUser");
+        Do("click UIController.RunActionMenu");
+        Do("click UIController.ChangeWorldSpeed");
+        int lives = Planet("PlanetUser").Lives;
+        Wait(5f);
+        Assert.Equal(lives + 12 + Globals.GetUnitCreatePerRoundByPlanetType(Planet.PlanetType.Big, 1), Planet("PlanetUser").Lives);
     }
 
     [Fact]

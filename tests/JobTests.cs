@@ -60,8 +60,7 @@ public class JobTests
     [Fact]
     public void LaterBriefingAppearsOnItsTurn()
     {
-        Load("Level_8");
-        PassBriefing();
+        StartPlaying("Level_8");
         for (int turn = 0; turn < 3; turn++)
             Turn(4f);
         Wait(0.2f);
@@ -72,8 +71,7 @@ public class JobTests
     [Fact]
     public void AttackOrderGetsTargetAndArrow()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         Do("tap PlanetUser");
         Assert.Equal(GameController.GameState.ContextMenu, State);
         Assert.True(Planet("PlanetUser").IsSelected);
@@ -93,8 +91,7 @@ public class JobTests
     [Fact]
     public void TurnCapturesPlanetAndEndsWithProduction()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         Attack("PlanetUser", "PlanetNeutral");
         Do("click UIController.RunActionMenu");
         Assert.Equal(GameController.GameState.Action, State);
@@ -114,8 +111,7 @@ public class JobTests
     [Fact]
     public void SatelliteTurnsWithPlanetAndStrikesEnemyUnits()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         Turn(4f);
         Satellite satellite = Object.FindObjectsOfType<Satellite>().Single(s => s.SatelliteRotate.Planet == Planet("PlanetRed"));
         Vector3 before = satellite.transform.position;
@@ -129,8 +125,7 @@ public class JobTests
     [Fact]
     public void ComputerPlayersDecideBeforeTheActionRuns()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         Assert.Equal(Planet.PlanetState.Protect, Planet("PlanetRed").CurrentPlanetState);
         Assert.Equal(Planet.PlanetState.Protect, Planet("PlanetFriend").CurrentPlanetState);
 
@@ -144,8 +139,7 @@ public class JobTests
     [Fact]
     public void ExperienceGivesPointThatRaisesSkill()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         Attack("PlanetUser", "PlanetNeutral");
         Turn(10f);
         PlayerLevel user = Level(Globals.Player.User);
@@ -165,8 +159,7 @@ public class JobTests
     [Fact]
     public void CapturingLastEnemyPlanetShowsWin()
     {
-        Load("Level_0");
-        PassBriefing();
+        StartPlaying("Level_0");
         Attack("PlanetUser", "PlanetRed");
         Turn(14f);
         Assert.Equal(Globals.Player.User, Owner(Planet("PlanetRed")));
@@ -190,8 +183,7 @@ public class JobTests
     [Fact]
     public void PauseStopsUnitsAndBackResumes()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         Attack("PlanetUser", "PlanetNeutral");
         Do("click UIController.RunActionMenu");
         Do("click UIController.ChangeWorldSpeed");
@@ -212,8 +204,7 @@ public class JobTests
     [Fact]
     public void IdlePlanetButtonCentresCameraUntilOrder()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         GameCanvasController canvas = Find<GameCanvasController>();
         Assert.Equal("1", canvas.TextCountPlanetsWithoutState.text);
         Do("click UIController.CenteringCameraToPlanetWithoutState");
@@ -232,8 +223,7 @@ public class JobTests
     [Fact]
     public void WatchedAdGivesFiveSkillPoints()
     {
-        Load("Level_1");
-        PassBriefing();
+        StartPlaying("Level_1");
         Do("click UIController.BonusLevels false");
         Assert.Equal(5, Level(Globals.Player.User).PointsNotSpent);
         Assert.Equal("5 bonus levels!", Find<TextCanvasController>().Text.text);

@@ -74,6 +74,13 @@ static class Play
         Wait(1.2f);
     }
 
+    // A level from its first preparation on, the briefing read.
+    public static void StartPlaying(string scene = "Level_1")
+    {
+        Load(scene);
+        PassBriefing();
+    }
+
     public static void Attack(string planet, string target)
     {
         Do("tap " + planet);

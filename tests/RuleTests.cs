@@ -17,12 +17,6 @@ public class RuleTests
         typeof(Planet).GetField("lives", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(planet, lives);
     }
 
-    private static void StartPlaying(string scene = "Level_1")
-    {
-        Load(scene);
-        PassBriefing();
-    }
-
     [Fact]
     public void GlobalsTeamsColoursAndRisingRules()
     {

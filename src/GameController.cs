@@ -133,7 +133,8 @@ public class GameController : MonoBehaviour
 
     public void Pause()
     {
-        speedBeforePause = CurrentWorldSpeed;
+        if (CurrentWorldSpeed != 0)     // вторая пауза не затирает скорость до первой
+            speedBeforePause = CurrentWorldSpeed;
         CurrentWorldSpeed = 0;
     }
 

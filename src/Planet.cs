@@ -357,6 +357,7 @@ public class Planet : MyMonoBehaviour {
         // Показываем стрелку
         if (PlanetAttack.Target != null)
         {
+            Destroy(arrow);
             arrow = Instantiate(PlanetAttack.Arrow) as GameObject;
             // The arrow sits at the midpoint and is stretched along x to the full distance. For
             // example, planets at (0,0) and (4,0) give position (2,0), scale 4 and angle 0.

@@ -72,6 +72,7 @@ public class JobTests
     public void AttackOrderGetsTargetAndArrow()
     {
         StartPlaying("Level_1");
+        Turn(2.1f);     // a preparation begins; the computer players decide within a second
         Do("tap PlanetUser");
         Assert.Equal(GameController.GameState.ContextMenu, State);
         Assert.True(Planet("PlanetUser").IsSelected);
@@ -86,6 +87,11 @@ public class JobTests
         Assert.Equal(Planet("PlanetRed"), user.PlanetAttack.Target);
         Assert.Equal(user.IconAttack, user.Icon.GetComponent<SpriteRenderer>().sprite);
         Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Arrow(Clone)");
+
+        Wait(1f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Arrow(Clone)");
+        Turn(12f);
+        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Arrow(Clone)");
     }
 
     [Fact]
@@ -188,6 +194,7 @@ public class JobTests
         Do("click UIController.RunActionMenu");
         Do("click UIController.ChangeWorldSpeed");
         Wait(1f);
+        Do("click UIController.ShowPause");
         Do("click UIController.ShowPause");
         Vector3 position = Find<Unit>().transform.position;
         Wait(1f);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -86,12 +87,13 @@ public class JobTests
         Assert.Equal(Planet.PlanetState.Attack, user.CurrentPlanetState);
         Assert.Equal(Planet("PlanetRed"), user.PlanetAttack.Target);
         Assert.Equal(user.IconAttack, user.Icon.GetComponent<SpriteRenderer>().sprite);
-        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Arrow(Clone)");
+        IEnumerable<GameObject> Arrows() => GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Arrow(Clone)");
+        Assert.Single(Arrows());
 
         Wait(1f);
-        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Arrow(Clone)");
+        Assert.Single(Arrows());
         Turn(12f);
-        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Arrow(Clone)");
+        Assert.Empty(Arrows());
     }
 
     [Fact]

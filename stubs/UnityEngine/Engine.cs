@@ -157,10 +157,7 @@ namespace UnityEngine
                     if (enable)
                         Enable(b);
                     else
-                    {
-                        routines.RemoveAll(r => r.owner == b);
-                        Send(b, "OnDisable", null);
-                    }
+                        Disable(b);
                 }
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf)
@@ -175,6 +172,13 @@ namespace UnityEngine
                 Send(b, "Awake", null);
             }
             Send(b, "OnEnable", null);
+        }
+
+        // Its coroutines stop with it.
+        private static void Disable(MonoBehaviour b)
+        {
+            routines.RemoveAll(r => r.owner == b);
+            Send(b, "OnDisable", null);
         }
 
         internal static void SendToActive(GameObject go, string message, object arg)
@@ -268,10 +272,7 @@ namespace UnityEngine
             else if (component != null)
             {
                 if (component is MonoBehaviour b && b.isActiveAndEnabled)
-                {
-                    routines.RemoveAll(r => r.owner == b);
-                    Send(b, "OnDisable", null);
-                }
+                    Disable(b);
                 component.gameObject.components.Remove(component);
                 component.destroyed = true;
             }

@@ -13,6 +13,8 @@ public class CameraCentering : MonoBehaviour
     /// <param name="isRememberPosition">запомнить, где была камера (в игре), чтобы вернуться</param>
     public void Centering(bool isRememberPosition)
     {
+        if (Target == null)     // цели нет - камера остаётся на месте
+            return;
         if (isRememberPosition && !isRemembered)
         {
             previousPosition = transform.position;

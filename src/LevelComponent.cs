@@ -22,6 +22,7 @@ public class LevelComponent : MonoBehaviour
   protected virtual void Start()
   {
     // Null checks let Start be called repeatedly without searching again.
+    bool isFirstStart = gameController == null;
     if (textCanvasController == null)
     {
       textCanvasController = FindObjectOfType<TextCanvasController>();
@@ -34,8 +35,9 @@ public class LevelComponent : MonoBehaviour
 
     // Searched again on every Start call, unlike the two controllers.
     LevelImages = FindObjectOfType<LevelImages>();
-    // Every call to Start, including the repeats from subclasses and ShowTextCanvas, sends this
-    // event.
+    // Only the first call sends this event, not the repeats from subclasses and ShowTextCanvas.
+    if (!isFirstStart)
+      return;
     Analytics.CustomEvent("Load Level", new Dictionary<string, object>()
       {
         { "Level", SceneManager.GetActiveScene().name },

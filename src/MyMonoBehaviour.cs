@@ -21,13 +21,14 @@ public class MyMonoBehaviour : MonoBehaviour {
 	}
 
   /// <summary>
-  /// Blocks the calling frame; the loop never exits if isStarted is false when it starts.
+  /// Runs Start now if it has not run yet, so that gameController is found.
   /// </summary>
   protected void WaitForStart()
   {
     while(!isStarted)
     {
       Debug.Log("wait for start");
+      Start();
     }
   
   }

@@ -29,7 +29,7 @@ public class ObjectController : MonoBehaviour
     /// Pooled units are parked at this far-off position while inactive.
     /// </summary>
     private Vector2 positionDefault = new Vector2(-99f, -99f);
-    private Quaternion rotationDefault = new Quaternion(0, 0, 0, 0);
+    private Quaternion rotationDefault = Quaternion.identity;
     [SerializeField]
     private List<GameObject> unitList;
     [SerializeField]
@@ -133,6 +133,9 @@ public class ObjectController : MonoBehaviour
         var planets = userPlanets.Where(x => x.CurrentPlanetState == Planet.PlanetState.NULL).ToList();
         int currentPlanetNumber = 0;
 
+        // With every planet ordered there is no next one.
+        if (planets.Count == 0)
+            return null;
         if (currentPlanetWithoutState != null && planets.Contains(currentPlanetWithoutState))
             currentPlanetNumber = planets.IndexOf(currentPlanetWithoutState);
 

@@ -422,10 +422,11 @@ public class Planet : MyMonoBehaviour {
                         }
                         break; 
 
-                case PlanetState.UnitCreate:
-                // A planet without an order breeds units, the same as an explicit UnitCreate
-                // order.
+                // A planet without an order grows by the production at preparation alone.
                 case PlanetState.NULL:
+                    break;
+
+                case PlanetState.UnitCreate:
                     {
                         ChangeLives(Globals.GetUnitCreatePerRoundByPlanetType(this.planetType, livesLevel));
                     }

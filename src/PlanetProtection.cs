@@ -34,8 +34,8 @@ public class PlanetProtection : PlanetComponent {
     /// </summary>
     private void CreateSatellite() {
         // There are only four fixed slots, so SatelliteMaxCount is assumed to be at most 4;
-        // further satellites stay at the planet centre.
-        if (currentCreatedCountSatelite + 1 <= Globals.SatelliteMaxCount) {          
+        // further satellites stay at the planet centre. A creation queued once too often makes none.
+        if (currentCreatedCountSatelite < CurrentCountSatelite && currentCreatedCountSatelite + 1 <= Globals.SatelliteMaxCount) {          
 
             Vector3 posForBegin = transform.position;
 
@@ -43,8 +43,11 @@ public class PlanetProtection : PlanetComponent {
             GameObject satellite = Instantiate(Satelite, posForBegin, transform.rotation) as GameObject;
             // присваеавем спутник как child элемет
             satellite.transform.SetParent(transform);
-            // одним из 4-х вариантов
-            switch (currentCreatedCountSatelite) {
+            // одним из 4-х вариантов: первый угол, где спутника нет
+            int slot = 0;
+            while (satelliteList.Exists(s => SlotOf(s.transform.localPosition) == slot))
+                slot++;
+            switch (slot) {
                 case 0:
                     // Slots are corners of a square at SatelliteRadius in local space, which turns
                     // with the rotating planet.
@@ -76,10 +79,15 @@ public class PlanetProtection : PlanetComponent {
         }
     }
 
+    // угол по знакам локальной позиции: 0 (+,-), 1 (+,+), 2 (-,+), 3 (-,-)
+    private static int SlotOf(Vector3 position) {
+        return position.x > 0 ? (position.y < 0 ? 0 : 1) : (position.y > 0 ? 2 : 3);
+    }
+
     // нужна для того чтоб показать реальное количество спутников после "Protect" и изменёного CurrentCountSatelite
     public void ShowSatellites() { 
         // Each missing satellite is scheduled 0.1 s later. Several Invokes of the same method
-        // queue up separately, and each one checks the maximum again.
+        // queue up separately, and each one checks the wanted count and the maximum again.
         for (int i = currentCreatedCountSatelite; i < CurrentCountSatelite; ++i) {
             Invoke("CreateSatellite", 0.1f);
         }

@@ -102,6 +102,7 @@ public class PlayerAI : MyMonoBehaviour {
             if (EnemyPlanets.Count == 0)
             {
                 // With no enemy planets left no orders are given.
+                gameController.RemoveBloker(this.gameObject);
                 return;
             }
 

@@ -45,8 +45,9 @@ public class SatelliteAttack : SatelliteComponent {
 		lr.SetWidth(0.03f, 0.03f);
 		lr.SetPosition(0, start);
 		lr.SetPosition(1, end);
-		// The line object removes itself after duration, 0.05 s by default.
+		// The line object and its material are removed after duration, 0.05 s by default.
 		GameObject.Destroy(myLine, duration);
+		GameObject.Destroy(lr.material, duration);
 	}
 
 	// поиск врагов рядом и атака по ближайшему

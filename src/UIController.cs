@@ -321,10 +321,10 @@ public class UIController : MyMonoBehaviour
             case ShowResult.Finished:
                 Debug.Log("The ad was successfully shown.");
 
-                // Both lookups run whichever branch is taken, so the scene must contain
-                // PlayerLevel objects for both the user and the friend.
+                // Both lookups run whichever branch is taken; a level without an ally has no
+                // friend's PlayerLevel.
                 PlayerLevel player = FindObjectsOfType<PlayerLevel>().First(x => x.GetComponent<MyGameObject>().Player == Globals.Player.User);
-                PlayerLevel playerFriend = FindObjectsOfType<PlayerLevel>().First(x => x.GetComponent<MyGameObject>().Player == Globals.Player.PlayerFriend);
+                PlayerLevel playerFriend = FindObjectsOfType<PlayerLevel>().FirstOrDefault(x => x.GetComponent<MyGameObject>().Player == Globals.Player.PlayerFriend);
 
                 if (_isFriend)
                 {

@@ -114,6 +114,14 @@ public class JobTests
         Assert.Empty(Object.FindObjectsOfType<Unit>());
         Assert.Equal(GameController.GameState.Preparation, State);
         Assert.Equal(10, Planet("PlanetUser").Lives);
+
+        // without an order the planet gets the production alone, with More units the creation too
+        Turn();
+        Assert.Equal(13, Planet("PlanetUser").Lives);
+        Do("tap PlanetUser");
+        Do("click UIController.MoreUnitsContextMenu");
+        Turn();
+        Assert.Equal(19, Planet("PlanetUser").Lives);
     }
 
     [Fact]
@@ -227,6 +235,10 @@ public class JobTests
         Assert.Equal("0", canvas.TextCountPlanetsWithoutState.text);
         Assert.Equal(new Vector3(0f, 0f, -10f), Camera.main.transform.position);
         Assert.Equal(8f, Camera.main.orthographicSize, 3);
+
+        // with no idle planet left the button leaves the camera where it is
+        Do("click UIController.CenteringCameraToPlanetWithoutState");
+        Assert.Equal(new Vector3(0f, 0f, -10f), Camera.main.transform.position);
     }
 
     [Fact]
@@ -237,6 +249,12 @@ public class JobTests
         Assert.Equal(5, Level(Globals.Player.User).PointsNotSpent);
         Assert.Equal("5 bonus levels!", Find<TextCanvasController>().Text.text);
         Assert.Equal(0, PlayerPrefs.GetInt(Globals.IS_BUY));
+
+        // a level without an ally
+        Object.Destroy(Level(Globals.Player.PlayerFriend).gameObject);
+        Wait(0.1f);
+        Do("click UIController.BonusLevels false");
+        Assert.Equal(10, Level(Globals.Player.User).PointsNotSpent);
     }
 
     [Fact]

@@ -159,9 +159,10 @@ public class RuleTests
         for (int i = 0; i < 5; i++)
             protection.AddSatellite();
         Assert.Equal(4, protection.CurrentCountSatelite);
+        Satellite[] Around() => Object.FindObjectsOfType<Satellite>().Where(s => s.SatelliteRotate.Planet == Planet("PlanetUser")).ToArray();
         protection.ShowSatellites();
         Wait(0.2f);
-        Satellite[] satellites = Object.FindObjectsOfType<Satellite>().Where(s => s.SatelliteRotate.Planet == Planet("PlanetUser")).ToArray();
+        Satellite[] satellites = Around();
         Assert.Equal(4, satellites.Length);
         Assert.Equal(4, satellites.Select(s => s.transform.localPosition).Distinct().Count());
         Assert.False(protection.isCanAddSatellite());
@@ -175,7 +176,8 @@ public class RuleTests
         Assert.True(protection.isCanAddSatellite());
         protection.ShowSatellites();
         Wait(0.2f);
-        Assert.Equal(4, Object.FindObjectsOfType<Satellite>().Count(s => s.SatelliteRotate.Planet == Planet("PlanetUser")));
+        // in the corner left free, not over another
+        Assert.Equal(4, Around().Select(s => s.transform.localPosition).Distinct().Count());
     }
 
     [Fact]

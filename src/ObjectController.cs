@@ -223,7 +223,7 @@ public class ObjectController : MonoBehaviour
 
     private void addUnitToPull()
     {
-        GameObject unitObj = Instantiate(Unit, positionDefault, rotationDefault) as GameObject;
+        GameObject unitObj = Instantiate(Unit, positionDefault, rotationDefault);
         unitList.Add(unitObj);
         unitObj.SetActive(false);
     }

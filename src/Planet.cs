@@ -358,7 +358,7 @@ public class Planet : MyMonoBehaviour {
         if (PlanetAttack.Target != null)
         {
             Destroy(arrow);
-            arrow = Instantiate(PlanetAttack.Arrow) as GameObject;
+            arrow = Instantiate(PlanetAttack.Arrow);
             // The arrow sits at the midpoint and is stretched along x to the full distance. For
             // example, planets at (0,0) and (4,0) give position (2,0), scale 4 and angle 0.
             arrow.transform.position = (PlanetAttack.Target.transform.position + transform.position) * 0.5f;

@@ -40,7 +40,7 @@ public class PlanetProtection : PlanetComponent {
             Vector3 posForBegin = transform.position;
 
             // создаём спутник
-            GameObject satellite = Instantiate(Satelite, posForBegin, transform.rotation) as GameObject;
+            GameObject satellite = Instantiate(Satelite, posForBegin, transform.rotation);
             // присваеавем спутник как child элемет
             satellite.transform.SetParent(transform);
             // одним из 4-х вариантов: первый угол, где спутника нет

@@ -52,14 +52,14 @@ namespace UnityEngine
                 Engine.Destroy(obj, t);
         }
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            return Engine.Instantiate((GameObject)original, null, null);
+            return (T)(Object)Engine.Instantiate((GameObject)(Object)original, null, null);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Engine.Instantiate((GameObject)original, position, rotation);
+            return (T)(Object)Engine.Instantiate((GameObject)(Object)original, position, rotation);
         }
 
         public static T FindObjectOfType<T>() where T : Object

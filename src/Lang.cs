@@ -37,10 +37,9 @@ public static class Lang
     /// </summary>
     public static void LoadLanguage()
     {
-        int langId = 0;
         // With nothing saved the default id is 1, so a first launch starts in English. An id other
         // than 0 or 1 leaves the current language unchanged.
-        langId = PlayerPrefs.GetInt(Globals.Language, 1);
+        int langId = PlayerPrefs.GetInt(Globals.Language, 1);
         switch (langId)
         {
             case 0: currentLanguage = Language.Ru; break;

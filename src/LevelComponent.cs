@@ -91,8 +91,7 @@ public class LevelComponent : MonoBehaviour
 
   protected List<GameObject> GetAllPlanets()
   {
-    var planets = GameObject.FindGameObjectsWithTag("Planet").ToList();
-    return planets;
+    return GameObject.FindGameObjectsWithTag("Planet").ToList();
   }
 
 

@@ -154,10 +154,9 @@ public class ObjectController : MonoBehaviour
     /// <param name="isDbClick">двойное нажатие</param>
     private void Touch(Vector3 position, bool isDbClick = false)
     {
-        RaycastHit2D hit = new RaycastHit2D();
         Ray ray = Camera.main.ScreenPointToRay(position);
 
-        hit = Physics2D.Raycast(ray.origin, ray.direction);       // На позиции нажатия пускаем невидимый луч и смотрим, на какой объект мы попадаем
+        RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);       // На позиции нажатия пускаем невидимый луч и смотрим, на какой объект мы попадаем
         // SelectEvent must have a subscriber before any tap is handled. The other events are
         // invoked without a null check, so they also need listeners.
         if (SelectEvent != null && hit.collider != null && hit.collider.tag == "Planet")

@@ -48,12 +48,10 @@ public class PlanetAttack : PlanetComponent {
             for (int i = 0; i <= countUnits; i++)
             {
                 //Задаем позицию обьекта
-                float x = transform.position.x + Mathf.Sin(i) * D1;
-                float y = transform.position.y + Mathf.Cos(i) * D1;
+                v.x = transform.position.x + Mathf.Sin(i) * D1;
+                v.y = transform.position.y + Mathf.Cos(i) * D1;
 
                 //Установка позиции и поворотв
-                v.x = x;
-                v.y = y;
                 GameObject tempObj = planet.gameController.ObjectController.CreateUnit(v, Quaternion.identity);
                 tempObj.GetComponent<Unit>().UnitMove.Target = Target;
                 tempObj.GetComponent<SpriteRenderer>().color = this.Color;

@@ -225,8 +225,7 @@ public class PlayerAI : MyMonoBehaviour {
         // свои планеты, ещё не получившие приказ
         List<GameObject> weakTypePlanets = new List<GameObject>();
         weakTypePlanets.AddRange(myPlanets);
-        foreach (GameObject p in weakFilterPlanets) {
-            GameObject currentPlanet = p;
+        foreach (GameObject currentPlanet in weakFilterPlanets) {
 
             int allAttackCount = 0;
 

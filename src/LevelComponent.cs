@@ -55,12 +55,12 @@ public class LevelComponent : MonoBehaviour
   public virtual bool IsWin()
   {
     // Enemy planets are those of another team than the user's, with neutral planets left out.
-    var isEnemiesPlanetExists = GetAllPlanets()
+    var enemyPlanets = GetAllPlanets()
       .Where(x => Globals.GetTeamByPlayer(x.GetComponent<MyGameObject>().Player) != Globals.GetTeamByPlayer(Globals.Player.User) 
         && x.GetComponent<MyGameObject>().Player != Globals.Player.PlayerNeutral).ToList();
 
     // Win when no such planet remains.
-    return isEnemiesPlanetExists.Count() < 1;
+    return enemyPlanets.Count() < 1;
   }
 
   public virtual bool IsGameOver()

@@ -55,7 +55,7 @@ public class ObjectController : MonoBehaviour
     {
         gameController = FindObjectOfType<GameController>();     // Получаем ссылку на контроллер игрового процесса.
 
-        PrepareUnitPull();
+        PrepareUnitPool();
         InitUserPlanets();
     }
 
@@ -209,18 +209,18 @@ public class ObjectController : MonoBehaviour
         MoreUnitEvent.Invoke();
     }
 
-    #region PullUnits
+    #region PoolUnits
 
-    private void PrepareUnitPull()
+    private void PrepareUnitPool()
     {
         unitCreatedCount = 0;
         unitList = new List<GameObject>();
         // 300 units are created up front and kept inactive, to avoid instantiating during play.
         for (int i = 0; i < 300; i++)
-            addUnitToPull();
+            addUnitToPool();
     }
 
-    private void addUnitToPull()
+    private void addUnitToPool()
     {
         GameObject unitObj = Instantiate(Unit, positionDefault, rotationDefault);
         unitList.Add(unitObj);
@@ -232,7 +232,7 @@ public class ObjectController : MonoBehaviour
         // An empty pool grows by one instance instead of failing, so the 300 prepared units are a
         // starting size, not a limit.
         if (unitList.Count == 0)
-            addUnitToPull();
+            addUnitToPool();
         GameObject unit = unitList[0];
         unit.transform.position = pos;
         unit.transform.rotation = quaternion;

@@ -36,10 +36,10 @@ public class PlanetAttack : PlanetComponent {
         {
             int countUnits = GetCountUnitFromAttackPower(power, planet);
 
-            float D1 = 0.1f;    // круги расходятся
+            float radius = 0.1f;    // круги расходятся
 
             // Large waves use a tighter spiral step, so the spawn ring does not grow too wide.
-            float r = countUnits > 50 ? 0.01f  : 0.02f; // дистанция расстрана
+            float radiusStep = countUnits > 50 ? 0.01f  : 0.02f; // дистанция расстрана
 
             Vector3 v = transform.position; //Инициализация позиции
             Globals.Player player = GetComponent<MyGameObject>().Player;
@@ -48,22 +48,22 @@ public class PlanetAttack : PlanetComponent {
             for (int i = 0; i <= countUnits; i++)
             {
                 //Задаем позицию обьекта
-                v.x = transform.position.x + Mathf.Sin(i) * D1;
-                v.y = transform.position.y + Mathf.Cos(i) * D1;
+                v.x = transform.position.x + Mathf.Sin(i) * radius;
+                v.y = transform.position.y + Mathf.Cos(i) * radius;
 
                 //Установка позиции и поворотв
-                GameObject tempObj = planet.gameController.ObjectController.CreateUnit(v, Quaternion.identity);
-                tempObj.GetComponent<Unit>().UnitMove.Target = Target;
-                tempObj.GetComponent<SpriteRenderer>().color = this.Color;
-                tempObj.GetComponent<MyGameObject>().Player = player;
-                tempObj.GetComponent<UnitMove>().Speed = UnitSpeed;
+                GameObject unit = planet.gameController.ObjectController.CreateUnit(v, Quaternion.identity);
+                unit.GetComponent<Unit>().UnitMove.Target = Target;
+                unit.GetComponent<SpriteRenderer>().color = this.Color;
+                unit.GetComponent<MyGameObject>().Player = player;
+                unit.GetComponent<UnitMove>().Speed = UnitSpeed;
 
 
 
                 // уменьшаем жизнь планеты
                 planet.AttackByUnit(this.gameObject);
                 // перемещаем точку назначения
-                D1 += r;
+                radius += radiusStep;
             }
         }
     }

@@ -223,8 +223,8 @@ public class PlayerAI : MyMonoBehaviour {
         // создаём отфильтрованный список с самой не лучшей защитой
         IOrderedEnumerable<GameObject> weakFilterPlanets = enemyPlanet.OrderBy( x => x.GetComponent<Planet>().Lives);
         // свои планеты, ещё не получившие приказ
-        List<GameObject> weakTypePlanets = new List<GameObject>();
-        weakTypePlanets.AddRange(myPlanets);
+        List<GameObject> myPlanetsWithoutState = new List<GameObject>();
+        myPlanetsWithoutState.AddRange(myPlanets);
         foreach (GameObject currentPlanet in weakFilterPlanets) {
 
             int allAttackCount = 0;
@@ -232,24 +232,24 @@ public class PlayerAI : MyMonoBehaviour {
             Planet plntScriptCurrentPlanet = currentPlanet.GetComponent<Planet>();
 
             // уменьшаем здоровье планеты на основе количества спутников (больше спутников чем сильнее)
-            float deler = 0.0f;
+            float divisor = 0.0f;
             // Satellites raise the divisor, so more of our units are needed. Counts above 4 leave
             // it at 0, which makes the loop condition always true until attackers run out.
             switch (plntScriptCurrentPlanet.PlanetProtection.CurrentCountSatelite) {
                 case 0:
-                    deler = 1;
+                    divisor = 1;
                     break;
                 case 1:
-                    deler = 1.2f;
+                    divisor = 1.2f;
                     break;
                 case 2:
-                    deler = 1.5f;
+                    divisor = 1.5f;
                     break;
                 case 3:
-                    deler = 2;
+                    divisor = 2;
                     break;
                 case 4:
-                    deler = 2.5f;
+                    divisor = 2.5f;
                     break;
             }
 
@@ -257,29 +257,29 @@ public class PlayerAI : MyMonoBehaviour {
             int Level = GameObject.FindGameObjectsWithTag("Player").First(x => x.GetComponent<MyGameObject>().Player == currentPlanet.GetComponent<MyGameObject>().Player).GetComponent<PlayerLevel>().ProtectLevel;            
             // For example, 2 satellites and protect level 3 give a divisor of 1.8; a target with
             // 20 lives needs more than 54 units sent.
-            deler += Level / 10.0f;
+            divisor += Level / 10.0f;
 
             // Own planets are added until the sent units, divided by the divisor, exceed the
             // target's lives plus a margin of 10.
-            while (plntScriptCurrentPlanet.Lives + 10 > allAttackCount / deler)
+            while (plntScriptCurrentPlanet.Lives + 10 > allAttackCount / divisor)
             {
-                if (weakTypePlanets.Count > 0)
+                if (myPlanetsWithoutState.Count > 0)
                 {
-                    GameObject GetPlanet = weakTypePlanets[0];
+                    GameObject myPlanet = myPlanetsWithoutState[0];
                     // проверка на минимальное количество юнитов для атаки
 
-                    if (GetPlanet.GetComponent<Planet>().Lives > Globals.UnitMinCountforAttack)
+                    if (myPlanet.GetComponent<Planet>().Lives > Globals.UnitMinCountforAttack)
                     {                       
-                        GetPlanet.GetComponent<Planet>().SetPlanetState(Planet.PlanetState.Attack);
-                        GetPlanet.GetComponent<Planet>().PlanetAttack.Target = plntScriptCurrentPlanet;
-                        allAttackCount += PlanetAttack.GetCountUnitFromAttackPower(PlanetAttack.AttackPower.LotOf, GetPlanet.GetComponent<Planet>());
+                        myPlanet.GetComponent<Planet>().SetPlanetState(Planet.PlanetState.Attack);
+                        myPlanet.GetComponent<Planet>().PlanetAttack.Target = plntScriptCurrentPlanet;
+                        allAttackCount += PlanetAttack.GetCountUnitFromAttackPower(PlanetAttack.AttackPower.LotOf, myPlanet.GetComponent<Planet>());
                     }
                     else
                     {
-                        DoStupedFirstProtectorThenAttacker(GetPlanet, enemyPlanet);
+                        DoStupedFirstProtectorThenAttacker(myPlanet, enemyPlanet);
                     }
                     // удалаяем планету которою мы израсходавали
-                    weakTypePlanets.Remove(GetPlanet);
+                    myPlanetsWithoutState.Remove(myPlanet);
                 }
                 else {
                     break;
@@ -288,8 +288,8 @@ public class PlayerAI : MyMonoBehaviour {
         }
 
         // оставшиеся свои планеты защищаются
-        if (weakTypePlanets.Count > 0) {
-            foreach (GameObject p in weakTypePlanets) {
+        if (myPlanetsWithoutState.Count > 0) {
+            foreach (GameObject p in myPlanetsWithoutState) {
                 DoStupedFirstProtectorThenAttacker(p, enemyPlanet);
             }
         }

@@ -35,8 +35,8 @@ public class TextCanvasController : MonoBehaviour
     public RectTransform Panel;
 
     private Color normalSpriteColor = Color.white;
-    private Vector3 panelPosititon;
-    private Vector3 panelHidePosititon;
+    private Vector3 panelPosition;
+    private Vector3 panelHidePosition;
     private bool isNeedShowPanel;
     private float time;
     private GameController gameController;
@@ -45,11 +45,11 @@ public class TextCanvasController : MonoBehaviour
 
     void Start()
     {
-        panelPosititon = Panel.localPosition;
+        panelPosition = Panel.localPosition;
         // The panel starts 400 units below its layout position. The layout position becomes the
         // shown position, and the offset one becomes the hidden position.
         Panel.position -= new Vector3(0, 400f, 0);
-        panelHidePosititon = Panel.localPosition;
+        panelHidePosition = Panel.localPosition;
 
         GetPlayersPropertiesAndGameController();
     }
@@ -69,17 +69,17 @@ public class TextCanvasController : MonoBehaviour
         {
             // The elapsed time since ShowPanel or HidePanel is the interpolation factor, so the
             // slide takes about one second. Slerp clamps the factor at 1.
-            Panel.localPosition = Vector3.Slerp(panelHidePosititon, panelPosititon, Time.time - time);
+            Panel.localPosition = Vector3.Slerp(panelHidePosition, panelPosition, Time.time - time);
             // The next message may be shown by a user tap only once the panel is within 5 units of
             // its shown height, so taps during the slide-in are ignored.
-            isCanShowNextMessage = Mathf.Abs(Panel.localPosition.y - panelPosititon.y) < 5f;
+            isCanShowNextMessage = Mathf.Abs(Panel.localPosition.y - panelPosition.y) < 5f;
         }
-        else if (Panel.localPosition != panelHidePosititon)
+        else if (Panel.localPosition != panelHidePosition)
         {
-            Panel.localPosition = Vector3.Slerp(panelPosititon, panelHidePosititon, Time.time - time);
+            Panel.localPosition = Vector3.Slerp(panelPosition, panelHidePosition, Time.time - time);
             // Exact equality holds once the factor reaches 1. Only then is the text UI handed back
             // to the game state.
-            if (Panel.localPosition == panelHidePosititon)
+            if (Panel.localPosition == panelHidePosition)
                 gameController.UiController.HideTextPanel();
         }
     }

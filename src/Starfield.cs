@@ -19,7 +19,7 @@ public class Starfield : MonoBehaviour {
 		for (int i = 0; i < maxStars; i++) {			
 			points[i].position = UnityEngine.Random.insideUnitSphere * universeSize;
 			points[i].startSize = UnityEngine.Random.Range(0.05f, 0.11f);
-			points[i].startColor = new Color(1f, 1f, 1f, 1f);
+			points[i].startColor = Color.white;
 		}
 			
 		_particleSystem = gameObject.GetComponent<ParticleSystem>();

@@ -121,9 +121,9 @@ public class TextCanvasController : MonoBehaviour
                 Text.text = TextAndIcons[0].Text;
                 ImageLeft.sprite = TextAndIcons[0].IconLeft;
                 // A missing portrait is made fully transparent, so no empty white box is drawn.
-                ImageLeft.color = TextAndIcons[0].IconLeft != null ? normalSpriteColor : new Color(0f, 0f, 0f, 0f);
+                ImageLeft.color = TextAndIcons[0].IconLeft != null ? normalSpriteColor : Color.clear;
                 ImageRight.sprite = TextAndIcons[0].IconRight;
-                ImageRight.color = TextAndIcons[0].IconRight != null ? normalSpriteColor : new Color(0f, 0f, 0f, 0f);
+                ImageRight.color = TextAndIcons[0].IconRight != null ? normalSpriteColor : Color.clear;
                 TextLeft.text = TextAndIcons[0].NameLeft != Message.IconNames.NULL ? Lang.GetNameFromIconNames(TextAndIcons[0].NameLeft) : string.Empty;
                 TextLeft.color = Text.color;
                 TextRight.text = TextAndIcons[0].NameRight != Message.IconNames.NULL ? Lang.GetNameFromIconNames(TextAndIcons[0].NameRight) : string.Empty;
